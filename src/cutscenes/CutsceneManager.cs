@@ -115,5 +115,13 @@ namespace cutscenes {
         {
             this.dialog = dialog;
         }
+
+        /// <summary>
+        /// Sets the characters stepped along with the dialog.
+        /// </summary>
+        public void setCharacters(AnimatedCharacter[] characters)
+        {
+            this.characters = characters;
+        }
     }
 }

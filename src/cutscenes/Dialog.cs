@@ -139,6 +139,16 @@ namespace cutscenes {
         }
         
         /// <summary>
+        /// Sets the dialog box, the portrait display and the portraits of a dialog made at run time.
+        /// </summary>
+        public void setGUIs(GameObject dialogBox, UnityEngine.UI.Image iconDisplay, DialogIcons di)
+        {
+            this.dialogBox = dialogBox;
+            this.iconDisplay = iconDisplay;
+            this.di = di;
+        }
+
+        /// <summary>
         /// Finds the character name and dialogue gameObject and stores a ref in a public variable
         /// </summary>
         public void findGUIs()

@@ -1,7 +1,7 @@
 /*
  * Loads the text resource named txtName and parses it into parallel arrays of speaker names and
- * lines. It then creates a new object holding a Dialog with that data and a CutsceneManager linked
- * to that Dialog. The text is split on single quotes: each entry is a quoted name followed by a
+ * lines. It then creates a new object holding a Dialog with that data and the scene's dialog box,
+ * portrait and icons, and a CutsceneManager linked to that Dialog and the scene's characters. The text is split on single quotes: each entry is a quoted name followed by a
  * quoted line, so every four quotes make one entry.
  */
 using System.Collections.Generic;
@@ -17,6 +17,9 @@ namespace generator
         string[] dialog;
 
         [SerializeField] DialogIcons di;
+        [SerializeField] GameObject dialogBox;
+        [SerializeField] UnityEngine.UI.Image iconDisplay;
+        [SerializeField] AnimatedCharacter[] characters;
 
         // Start is called before the first frame update
         void Start()
@@ -28,9 +31,11 @@ namespace generator
 
             d.setDialog(dialog, names);
             d.findGUIs();
+            d.setGUIs(dialogBox, iconDisplay, di);
 
             CutsceneManager c = g.AddComponent<CutsceneManager>();
             c.setDialog(d);
+            c.setCharacters(characters);
         }
 
         /// <summary>

@@ -5,8 +5,8 @@ using entities;
 namespace generator
 {    
     /// <summary>
-    /// Builds ten animations at start; their order in anims is the index the player animator
-    /// receives, e.g. 3 to 5 are the three melee steps.
+    /// Builds twelve animations at start in PlayerAnimations.setAnimations' order: idle, run, jump,
+    /// melee1-3, death, crouch, damage, throwing, flash, dance; e.g. 3 to 5 are the three melee steps.
     /// </summary>
     public class PlayerAnimationsGenerator : Entity
     {
@@ -21,11 +21,13 @@ namespace generator
         [SerializeField] private Sprite[] death;
         [SerializeField] private Sprite[] crouch;
         [SerializeField] private Sprite[] damage;
+        [SerializeField] private Sprite[] throwing;
         [SerializeField] private Sprite[] flash;
+        [SerializeField] private Sprite[] dance;
 
         private void Start()
         {
-            customAnimator.Animation [] anims = new customAnimator.Animation[10];
+            customAnimator.Animation [] anims = new customAnimator.Animation[12];
             GameObject animObject = new GameObject();
 
             anims[0] = spawnAnimation(idle, 0.1f);
@@ -38,7 +40,9 @@ namespace generator
             anims[6] = spawnAnimation(death, 0.1f);
             anims[7] = spawnAnimation(crouch, 0.1f);
             anims[8] = spawnAnimation(damage, 0.1f);
-            anims[9] = spawnAnimation(flash, 0.1f);
+            anims[9] = spawnAnimation(throwing, 0.1f);
+            anims[10] = spawnAnimation(flash, 0.1f);
+            anims[11] = spawnAnimation(dance, 0.1f);
 
             animObject.AddComponent<customAnimator.PlayerAnimations>().setAnimations(anims);
         }

@@ -125,7 +125,8 @@ namespace player
             {
                 if (!isCrouched)
                 {
-                    isCrouched = true;
+                    // The character reads the same state to refuse a jump while crouched.
+                    isCrouched = p.isCrouch = true;
                     isBoxCollider(gameObject, false);
                     isBoxCollider(crouch, true);
                     return true;
@@ -136,7 +137,7 @@ namespace player
 
             // Any frame that fails the conditions clears the flag, so the next press counts as a
             // new crouch; the colliders are swapped back only by canStand.
-            isCrouched = false;
+            isCrouched = p.isCrouch = false;
             return false;
         }
 

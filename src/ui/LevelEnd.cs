@@ -29,6 +29,9 @@ namespace ui
             // Any key, held or new, leaves for the village once the fade is done.
             if(ended && Input.anyKey)
             {
+                // City wreckage is the first level; marking it complete unlocks the next in the
+                // save, which gotoLevel writes.
+                SaveLoad.savedGame.getLevel(0).setComplete();
                 GameData.gotoLevel(GameData.Levels.village);
             }
         }
