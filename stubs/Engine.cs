@@ -20,6 +20,9 @@ namespace UnityEngine
         static int? pendingScene;
         public static int frame { get; private set; }
 
+        /// <summary>Host: the scene's objects, in the order they were made.</summary>
+        public static IReadOnlyList<GameObject> Objects => objects;
+
         /// <summary>Registers the builder that makes the objects of the scene with this build index.</summary>
         public static void RegisterScene(int buildIndex, Action build)
         {

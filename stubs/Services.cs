@@ -76,7 +76,12 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>Where the save goes; the host may point it elsewhere.</summary>
-        public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "platformer");
+        static string dataPath = Path.Combine(Path.GetTempPath(), "platformer");
+        public static string persistentDataPath
+        {
+            get { Directory.CreateDirectory(dataPath); return dataPath; }
+            set => dataPath = value;
+        }
         internal static bool quit;
 
         /// <summary>True once the game has asked to quit; the host stops stepping.</summary>
