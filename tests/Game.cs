@@ -29,7 +29,12 @@ namespace tests
             if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
         }
 
-        protected static void Load(int scene) => Engine.LoadScene(scene);
+        /// <summary>Loads the scene and runs its first frame, where Start places everything.</summary>
+        protected static void Load(int scene)
+        {
+            Engine.LoadScene(scene);
+            Engine.Step();
+        }
 
         /// <summary>Holds the inputs (as the example names them) for a number of frames, then lets go.</summary>
         protected static void Play(int frames, params string[] inputs)

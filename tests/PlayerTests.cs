@@ -11,7 +11,6 @@ namespace tests
         public void PlayerSpawnsLandsRunsFlipsAndJumpsOnlyFromTheGround()
         {
             Load(3);
-            Play(1);
             Assert.Equal(0.8f, Player.getXpos(), 3);
             Play(15);
             Assert.True(Player.m_Grounded);
