@@ -69,7 +69,8 @@ namespace example
             var menu = Scenes.Active().Select(g => g.GetComponent<ui.AbstractMenu>()).FirstOrDefault(m => m != null);
             if (menu != null) parts.Add("menu " + menu.name + " at " + Scenes.Get(menu, "selected"));
             var text = GameObject.Find("Dialog Text")?.GetComponent<TMPro.TextMeshProUGUI>();
-            if (text != null) parts.Add($"dialog {GameObject.Find("Name").GetComponent<TMPro.TextMeshProUGUI>().text}: \"{text.text}\"");
+            var dialog = Scenes.Active().Select(g => g.GetComponent<cutscenes.Dialog>()).FirstOrDefault(d => d != null);
+            if (text != null && dialog != null && !dialog.isTyping) parts.Add($"dialog {GameObject.Find("Name").GetComponent<TMPro.TextMeshProUGUI>().text}: \"{text.text}\"");
             if (ui.PopupMenu.GameIsPaused) parts.Add("paused");
             return string.Join(" | ", parts);
         }
