@@ -53,7 +53,7 @@ namespace tests
         public void CheckpointAdvancesTheBarAndTheSaveAndTheReloadSpawnsThere()
         {
             Load(3);
-            Teleport(16.8f);
+            Teleport(16.5f);
             Assert.Equal(1, Get<CheckpointBar>("Progression Bar").getPos());
             Assert.Contains("\"checkpoint\":1", System.IO.File.ReadAllText(Application.persistentDataPath + "/savedGames.gd"));
             Teleport(45);
@@ -68,13 +68,12 @@ namespace tests
             Load(3);
             Assert.False(Obj("Boss Bar").activeSelf);
             float wall = Obj("Wall Left").transform.position.y;
-            Teleport(72);
+            Teleport(74.2f);
             Assert.True(Obj("Boss Bar").activeSelf);
             Assert.Equal(wall - 2.2475f, Obj("Wall Left").transform.position.y, 3);
             Assert.Equal(73.3f, Obj("Main Camera").transform.position.x, 3);
             Assert.Equal(3, Get<BossBar>("Boss Health").getPos());
 
-            Teleport(74.3f);
             Play(1, "melee");
             Assert.Equal(2, Get<healthsystem.HSBoss>("Spaghetti Bob").getHealth());
             Assert.Equal(2, Get<BossBar>("Boss Health").getPos());
