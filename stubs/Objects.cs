@@ -146,7 +146,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 lossyScale => parent == null ? localScale : Scale(parent.lossyScale, localScale);
+        internal Vector3 lossyScale => parent == null ? localScale : Scale(parent.lossyScale, localScale);
 
         // Children follow their parent's position and scale; the parent's rotation is not applied to them.
         public Vector3 position

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float drag;
-        public float mass = 1;
+        internal float mass = 1;
         public float gravityScale = 1;
 
         /// <summary>An impulse over one fixed step: force / mass * 0.02 s.</summary>
@@ -26,7 +26,7 @@ namespace UnityEngine
         public abstract Bounds bounds { get; }
 
         /// <summary>The body this collider moves with: on its own object or a parent.</summary>
-        public Rigidbody2D attachedRigidbody
+        internal Rigidbody2D attachedRigidbody
         {
             get
             {
@@ -104,7 +104,7 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
+        internal int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 
@@ -116,7 +116,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        internal static Vector2 gravity = new Vector2(0, -9.81f);
         const int DefaultRaycastLayers = ~(1 << 2);
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 

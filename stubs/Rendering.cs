@@ -19,7 +19,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         internal bool visible;
-        public bool enabled = true;
+        internal bool enabled = true;
 
         internal virtual Vector2 Size => Vector2.zero;
 
@@ -33,7 +33,7 @@ namespace UnityEngine
         }
 
         /// <summary>Orthographic half-height of the camera's view, in world units.</summary>
-        public const float ViewHalfHeight = 2.325f;
+        internal const float ViewHalfHeight = 2.325f;
 
         /// <summary>Sends OnBecameVisible / OnBecameInvisible when a renderer enters or leaves the camera's view.</summary>
         internal static void UpdateVisibility()

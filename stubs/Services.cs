@@ -31,7 +31,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, LeftControl }
+    public enum KeyCode { LeftControl }
 
     public static class Input
     {

@@ -79,7 +79,7 @@ namespace tests
             Assert.Equal(2, Get<BossBar>("Boss Health").getPos());
             Play(200);
             Assert.True(Obj("Spaghetti Bob").transform.position.y > 1);
-            Assert.Equal(Obj("Spaghetti Bob").transform.position.y - Obj("Fire Wall").transform.position.y, 0.16f, 2);
+            Assert.Equal(0.16f, Obj("Spaghetti Bob").transform.position.y - Obj("Fire Wall").transform.position.y, 2);
             Assert.Contains(Engine.Objects, g => g.name == "Building(Clone)");
 
             Get<healthsystem.HSBoss>("Spaghetti Bob").damage(2);

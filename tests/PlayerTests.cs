@@ -81,7 +81,7 @@ namespace tests
             float camY = cam.position.y;
             Player.setPos(new Vector3(Player.getXpos(), 8));
             Player.m_Rigidbody2D.gravityScale = 0;
-            Player.m_Rigidbody2D.velocity = Vector2.zero;
+            Player.m_Rigidbody2D.velocity = new Vector2(0, 0);
             Play(30);
             Assert.Equal(camY + 3 * 2.325f, cam.position.y, 3);
         }
