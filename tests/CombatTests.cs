@@ -48,6 +48,17 @@ namespace tests
         }
 
         [Fact]
+        public void ThrownWeaponHurtsTheBossAndTheBossBarShowsIt()
+        {
+            Load(3);
+            Teleport(74.2f);
+            Play(1, "fire");
+            Play(1);
+            Assert.Equal(2, Health("Spaghetti Bob"));
+            Assert.Equal(2, Get<ui.BossBar>("Boss Health").getPos());
+        }
+
+        [Fact]
         public void EnemyContactHurtsThenRecoveryShieldsThePlayer()
         {
             Load(3);
@@ -96,6 +107,8 @@ namespace tests
             Teleport(4);
             Play(80);
             Assert.Contains(Engine.Objects, g => g.name == "Pizza Slice(Clone)");
+            Play(40);
+            Assert.Equal(5, Health("Player"));
 
             Teleport(1.85f);
             Play(1, "melee");
