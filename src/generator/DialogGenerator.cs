@@ -1,8 +1,9 @@
 /*
  * Loads the text resource named txtName and parses it into parallel arrays of speaker names and
  * lines. It then creates a new object holding a Dialog with that data and the scene's dialog box,
- * portrait and icons, and a CutsceneManager linked to that Dialog and the scene's characters. The text is split on single quotes: each entry is a quoted name followed by a
- * quoted line, so every four quotes make one entry.
+ * portrait and icons, and a CutsceneManager linked to that Dialog and the scene's characters. The
+ * text is split on single quotes: each entry is a quoted name followed by a quoted line, so every
+ * four quotes make one entry.
  */
 using System.Collections.Generic;
 using UnityEngine;
