@@ -296,10 +296,8 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(GameObject g)
-        {
-            coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
-        }
+        /// <summary>Coroutines stop when their object is deactivated.</summary>
+        internal static void StopInactiveCoroutines() => coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
 
         /// <summary>Runs the coroutine to its next yield; a nested IEnumerator runs inside it.</summary>
         static void Advance(Coroutine co)

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -65,7 +64,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             active = value;
             if (!was && activeInHierarchy) Engine.Awaken(this);
-            if (was && !activeInHierarchy) Engine.StopCoroutines(this);
+            if (was && !activeInHierarchy) Engine.StopInactiveCoroutines();
         }
 
         internal void SetActiveQuietly(bool value) => active = value;
