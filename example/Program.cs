@@ -56,21 +56,22 @@ namespace example
         static string State()
         {
             var parts = new List<string> { "scene " + SceneManager.GetActiveScene().buildIndex };
+            var active = Scenes.Active();
             var player = GameObject.Find("Player")?.GetComponent<player.Player>();
             if (player != null)
             {
                 parts.Add($"player ({player.getXpos():F1}, {player.getYpos():F1}){(player.m_Grounded ? " grounded" : "")}");
                 parts.Add("health " + player.GetComponent<healthsystem.HSPlayer>().getHealth());
-                parts.Add("enemies " + Scenes.Active().Count(g => g.CompareTag("Enemy")));
+                parts.Add("enemies " + active.Count(g => g.CompareTag("Enemy")));
             }
-            parts.Add("blocks built " + Scenes.Active().Count(g => g.name.EndsWith("(Clone)")));
+            parts.Add("blocks built " + active.Count(g => g.name.EndsWith("(Clone)")));
             var boss = GameObject.FindGameObjectWithTag("Boss")?.GetComponent<healthsystem.HSBoss>();
             if (boss != null) parts.Add("boss " + boss.getHealth());
             if (SaveLoad.savedGame != null) parts.Add("checkpoint " + SaveLoad.savedGame.getCheckpoint());
-            var menu = Scenes.Active().Select(g => g.GetComponent<ui.AbstractMenu>()).FirstOrDefault(m => m != null);
+            var menu = active.Select(g => g.GetComponent<ui.AbstractMenu>()).FirstOrDefault(m => m != null);
             if (menu != null) parts.Add("menu " + menu.name + " at " + Scenes.Get(menu, "selected"));
             var text = GameObject.Find("Dialog Text")?.GetComponent<TMPro.TextMeshProUGUI>();
-            var dialog = Scenes.Active().Select(g => g.GetComponent<cutscenes.Dialog>()).FirstOrDefault(d => d != null);
+            var dialog = active.Select(g => g.GetComponent<cutscenes.Dialog>()).FirstOrDefault(d => d != null);
             if (text != null && dialog != null && !dialog.isTyping) parts.Add($"dialog {GameObject.Find("Name").GetComponent<TMPro.TextMeshProUGUI>().text}: \"{text.text}\"");
             if (ui.PopupMenu.GameIsPaused) parts.Add("paused");
             return string.Join(" | ", parts);

@@ -88,7 +88,11 @@ namespace UnityEngine
 
         internal override bool Overlaps(Collider2D other) => other.OverlapsCircle(Center, WorldRadius);
 
-        internal override bool OverlapsCircle(Vector2 point, float r) => ((Vector2)Center - point).x * ((Vector2)Center - point).x + ((Vector2)Center - point).y * ((Vector2)Center - point).y <= (r + WorldRadius) * (r + WorldRadius);
+        internal override bool OverlapsCircle(Vector2 point, float r)
+        {
+            Vector2 d = (Vector2)Center - point;
+            return d.x * d.x + d.y * d.y <= (r + WorldRadius) * (r + WorldRadius);
+        }
     }
 
     /// <summary>Only switched on and off by src/; it has no shape here.</summary>
@@ -137,17 +141,18 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             List<Collider2D> all = Colliders();
+            Dictionary<Collider2D, Rigidbody2D> bodyOf = all.ToDictionary(c => c, c => c.attachedRigidbody);
             foreach (Rigidbody2D body in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
             {
                 body.velocity += gravity * body.gravityScale * dt;
                 body.velocity *= 1f / (1f + dt * body.drag);
-                List<Collider2D> own = all.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
+                List<Collider2D> own = all.Where(c => !c.isTrigger && bodyOf[c] == body).ToList();
                 float bottom = own.Count > 0 ? own.Min(c => c.bounds.min.y) : 0;
                 body.transform.position += (Vector3)(body.velocity * dt);
                 if (own.Count == 0 || body.velocity.y > 0) continue;
                 float left = own.Min(c => c.bounds.min.x), right = own.Max(c => c.bounds.max.x), newBottom = own.Min(c => c.bounds.min.y);
                 float? top = null;
-                foreach (Collider2D c in all.Where(c => !c.isTrigger && c.attachedRigidbody != body))
+                foreach (Collider2D c in all.Where(c => !c.isTrigger && bodyOf[c] != body))
                 {
                     Bounds b = c.bounds;
                     if (b.max.x > left && b.min.x < right && b.max.y <= bottom + 1e-4f && b.max.y >= newBottom && (top == null || b.max.y > top)) top = b.max.y;
@@ -160,8 +165,7 @@ namespace UnityEngine
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
-            all = Colliders();
-            var bodies = new HashSet<Collider2D>(all.Where(c => c.attachedRigidbody != null));
+            var bodies = new HashSet<Collider2D>(all.Where(c => bodyOf[c] != null));
             for (int i = 0; i < all.Count; i++)
             {
                 if (!bodies.Contains(all[i])) continue;
@@ -169,7 +173,7 @@ namespace UnityEngine
                 {
                     Collider2D a = all[i], b = all[j];
                     if (j == i || (j < i && bodies.Contains(b))) continue;
-                    if ((a.isTrigger || b.isTrigger) && a.attachedRigidbody != b.attachedRigidbody && a.Overlaps(b)) now.Add((a, b));
+                    if ((a.isTrigger || b.isTrigger) && bodyOf[a] != bodyOf[b] && a.Overlaps(b)) now.Add((a, b));
                 }
             }
             foreach ((Collider2D a, Collider2D b) in now)
