@@ -65,6 +65,8 @@ namespace tests
             Play(1, "melee");
             Play(1);
             Assert.Equal(0, Scene);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(PopupMenu.GameIsPaused);
         }
 
         [Fact]

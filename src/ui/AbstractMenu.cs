@@ -45,6 +45,8 @@ namespace ui
                     Debug.Log("Coming Soon...");
                     break;
                 case MenuOptions.exitGame:
+                    Time.timeScale = 1f;
+                    PopupMenu.GameIsPaused = false;
                     GameData.gotoMainMenu();
                     break;
                 case MenuOptions.exitToWindows:
