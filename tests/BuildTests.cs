@@ -206,13 +206,18 @@ namespace tests
         {
             Build(() =>
             {
-                var options = Enumerable.Range(0, 3).Select(i => new GameObject("option" + i)).ToArray();
-                foreach (GameObject option in options) option.AddComponent<SpriteRenderer>().sprite = new Sprite("option");
-                Make<ui.SortScreen>("sort", ("gap", 0.04f), ("offset", new[] { 0f, 1f }), ("options", options));
+                foreach (int count in new[] { 3, 4 })
+                {
+                    var options = Enumerable.Range(0, count).Select(i => new GameObject(count + "option" + i)).ToArray();
+                    foreach (GameObject option in options) option.AddComponent<SpriteRenderer>().sprite = new Sprite("option");
+                    Make<ui.SortScreen>("sort", ("gap", 0.04f), ("offset", new[] { 0f, 1f }), ("options", options));
+                }
                 Make<ui.UIBar>("bar");
                 new GameObject("fork").AddComponent<ui.LoadingFork>();
             });
-            Assert.Equal(new[] { 1.2f, 1f, 0.8f }, Enumerable.Range(0, 3).Select(i => (float)Math.Round(Obj("option" + i).transform.position.y, 3)));
+            // An odd count puts its middle option on the offset, an even count its two middle ones around it.
+            Assert.Equal(new[] { 1.2f, 1f, 0.8f }, Enumerable.Range(0, 3).Select(i => (float)Math.Round(Obj("3option" + i).transform.position.y, 3)));
+            Assert.Equal(new[] { 1.3f, 1.1f, 0.9f, 0.7f }, Enumerable.Range(0, 4).Select(i => (float)Math.Round(Obj("4option" + i).transform.position.y, 3)));
             var bar = Get<ui.UIBar>("bar");
             Assert.Equal(new Vector2(640, 1079.84f), bar.getBarPos(1));
             Assert.Equal(new Vector2(960, 1079.84f), bar.getBarPos(2));

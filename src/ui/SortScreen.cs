@@ -65,7 +65,7 @@ namespace ui
             // even count places it between the two middle items.
             if(options.Length % 2 == 0)
             {
-                return (getOffset() + (0.5f * getSpace()) + (getSpace() * (options.Length / 2)) - 1);
+                return (getOffset() + (0.5f * getSpace()) + (getSpace() * (options.Length / 2 - 1)));
             }
             return (getOffset() + (getSpace() * (options.Length / 2)));
         }
