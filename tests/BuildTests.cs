@@ -53,7 +53,7 @@ namespace tests
         [Fact]
         public void TextfileHelpersCountEntriesAndDropRepeats()
         {
-            Build(() => Make<TextToLevelGenerator>("reader", ("noOfColumns", 3)));
+            Build(() => Make<TextfileToData>("reader", ("noOfColumns", 3)));
             var reader = Get<TextfileToData>("reader");
             Assert.Equal(3, reader.getNoOfEntries(string.Concat(Enumerable.Repeat("'a' ", 7))));
             Assert.Equal(new[] { "A", "B" }, reader.removeDuplicates(new[] { "A", "", "B", "A" }));

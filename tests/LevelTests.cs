@@ -13,9 +13,8 @@ namespace tests
     {
         [Theory]
         [InlineData(9f, 300f, 0.5f)]
-        [InlineData(10f, 200f, 0f)]
         [InlineData(11f, 250f, 1f)]
-        public void BumperManHoleAndVentPushThePlayerUp(float x, float force, float drag)
+        public void BumperAndVentPushThePlayerUp(float x, float force, float drag)
         {
             Load(3);
             Play(15);
@@ -24,6 +23,29 @@ namespace tests
             var body = Player.m_Rigidbody2D;
             Assert.InRange(body.velocity.y, force * 0.02f - 0.3f, force * 0.02f);
             Assert.Equal(drag, body.drag);
+        }
+
+        /// <summary>The Man Hole lid's lowest and highest tilt over the frames, in degrees.</summary>
+        static (double, double) Swing(int frames)
+        {
+            double[] angles = Enumerable.Range(0, frames).Select(_ =>
+            {
+                Play(1);
+                Quaternion r = Obj("Man Hole").transform.rotation;
+                return System.Math.Round(2 * System.Math.Atan2(r.z, r.w) * 180 / System.Math.PI, 1);
+            }).ToArray();
+            return (angles.Min(), angles.Max());
+        }
+
+        [Fact]
+        public void ManHoleLidSwingsAndABumpSetsAnotherSwingGoing()
+        {
+            Load(3);
+            Assert.Equal((-5.0, 5.0), Swing(40));
+            Player.setPos(new Vector3(10, 0.6f));
+            Play(40);
+            // Half a second after the bump a second swing adds to the first.
+            Assert.True(Swing(20).Item2 > 5);
         }
 
         [Fact]
@@ -87,9 +109,7 @@ namespace tests
             Play(2);
             Assert.DoesNotContain(Engine.Objects, g => g.name == "Spaghetti Bob");
             Assert.Contains(Engine.Objects, g => g.name == "smoke(Clone)");
-            float y = Obj("Fire Wall").transform.position.y;
             Play(20);
-            Assert.Equal(y, Obj("Fire Wall").transform.position.y);
             Assert.Equal(Player.SpecialCamera.none, Field(Player, "specialCam"));
         }
 

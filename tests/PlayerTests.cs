@@ -38,9 +38,14 @@ namespace tests
             Load(3);
             Play(15);
             float y = Player.getYpos(), x = Player.getXpos();
+            Play(10, "right");
+            float walked = Player.getXpos() - x;
+            Play(5);
+            x = Player.getXpos();
             Play(10, "down", "right");
             Assert.True(Player.GetComponent<Controls>().crouch.GetComponent<BoxCollider2D>().enabled);
-            Assert.InRange(Player.getXpos() - x, 0.1f, 0.4f);
+            // Crouched walking is 0.36 of the full speed.
+            Assert.InRange(Player.getXpos() - x, 0.1f, walked / 2);
             Play(10, "down", "jump");
             Assert.Equal(y, Player.getYpos(), 2);
             Play(2);
@@ -98,7 +103,20 @@ namespace tests
             Assert.InRange(Player.m_Rigidbody2D.velocity.y, -1f, -0.5f);
             Assert.Equal(1, Health("Rat"));
             Assert.True(Get<blocks.Bounce>("Head").getHasBounced());
-            Assert.True(Player.GetComponent<PlayerPhysics>().getForce() != 0);
+
+            // At rest at 3, then at 2, which resets the peak; falling at 2 at height 1:
+            // a = 2 * 2 / (2 * (2 - 1)) = 2, the force 0.2 of it.
+            Rigidbody2D body = Player.m_Rigidbody2D;
+            body.gravityScale = 0;
+            body.velocity = new Vector2(0, 0);
+            foreach (float height in new[] { 3f, 2f })
+            {
+                Player.setPos(new Vector3(7, height));
+                Play(1);
+            }
+            Player.setPos(new Vector3(7, 1));
+            body.velocity = new Vector2(0, -2);
+            Assert.Equal(0.4f, Player.GetComponent<PlayerPhysics>().getForce(), 4);
         }
     }
 }
