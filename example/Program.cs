@@ -64,7 +64,7 @@ namespace example
                 parts.Add("health " + player.GetComponent<healthsystem.HSPlayer>().getHealth());
                 parts.Add("enemies " + active.Count(g => g.CompareTag("Enemy")));
             }
-            parts.Add("blocks built " + active.Count(g => g.name.EndsWith("(Clone)")));
+            parts.Add("clones " + active.Count(g => g.name.EndsWith("(Clone)")));
             var boss = GameObject.FindGameObjectWithTag("Boss")?.GetComponent<healthsystem.HSBoss>();
             if (boss != null) parts.Add("boss " + boss.getHealth());
             if (SaveLoad.savedGame != null) parts.Add("checkpoint " + SaveLoad.savedGame.getCheckpoint());
