@@ -224,8 +224,7 @@ namespace tests
             Assert.Equal(new Vector2(1280, 1079.84f), bar.getBarPos(3));
             Play(10);
             // Steps of 10 degrees, each waiting 1/36 s, that is two frames.
-            Quaternion r = Obj("fork").transform.rotation;
-            Assert.Equal(60.0, 2 * Math.Atan2(r.z, r.w) * 180 / Math.PI, 0);
+            Assert.Equal(60.0, Angle("fork"), 0);
         }
     }
 }

@@ -61,6 +61,13 @@ namespace tests
             Play(3);
         }
 
+        /// <summary>The object's turn about z, in degrees.</summary>
+        protected static double Angle(string name)
+        {
+            Quaternion r = Obj(name).transform.rotation;
+            return 2 * Math.Atan2(r.z, r.w) * 180 / Math.PI;
+        }
+
         protected static object Field(object target, string name) => Scenes.Get(target, name);
     }
 }

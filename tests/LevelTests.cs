@@ -31,8 +31,7 @@ namespace tests
             double[] angles = Enumerable.Range(0, frames).Select(_ =>
             {
                 Play(1);
-                Quaternion r = Obj("Man Hole").transform.rotation;
-                return System.Math.Round(2 * System.Math.Atan2(r.z, r.w) * 180 / System.Math.PI, 1);
+                return System.Math.Round(Angle("Man Hole"), 1);
             }).ToArray();
             return (angles.Min(), angles.Max());
         }
@@ -67,8 +66,7 @@ namespace tests
             Play(1, "melee");
             Play(60);
             Assert.DoesNotContain(Engine.Objects, g => g.name == "Monument");
-            Quaternion r = Obj("Statue").transform.rotation;
-            Assert.Equal(90.0, 2 * System.Math.Atan2(r.z, r.w) * 180 / System.Math.PI, 1);
+            Assert.Equal(90.0, Angle("Statue"), 1);
         }
 
         [Fact]
