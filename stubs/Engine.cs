@@ -201,7 +201,7 @@ namespace UnityEngine
             return c;
         }
 
-        static IEnumerable<FieldInfo> SerializedFields(Type type) => OwnFields(type).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)));
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type) => OwnFields(type).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
         static IEnumerable<FieldInfo> OwnFields(Type type)
         {

@@ -119,15 +119,11 @@ namespace UnityEngine
             protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
             {
                 var list = new List<JsonProperty>();
-                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in Engine.SerializedFields(type))
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
-                        JsonProperty p = CreateProperty(f, memberSerialization);
-                        p.Readable = p.Writable = true;
-                        list.Add(p);
-                    }
+                    JsonProperty p = CreateProperty(f, memberSerialization);
+                    p.Readable = p.Writable = true;
+                    list.Add(p);
                 }
                 return list;
             }
