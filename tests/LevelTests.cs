@@ -37,14 +37,14 @@ namespace tests
         }
 
         [Fact]
-        public void ManHoleLidSwingsAndABumpSetsAnotherSwingGoing()
+        public void ManHoleLidSwingsAndSwingsTheSameAfterABump()
         {
             Load(3);
             Assert.Equal((-5.0, 5.0), Swing(40));
             Player.setPos(new Vector3(10, 0.6f));
             Play(40);
-            // Half a second after the bump a second swing adds to the first.
-            Assert.True(Swing(20).Item2 > 5);
+            // After the bump and its half-second rise one shake runs again.
+            Assert.Equal((-5.0, 5.0), Swing(40));
         }
 
         [Fact]

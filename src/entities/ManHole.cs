@@ -36,9 +36,10 @@ namespace entities
 
         private IEnumerator rise()
         {
-            // The flag is set again before the wait so the restarted shake keeps looping.
-            isGrounded = true;
+            // The flag is set again after the wait, once the running shake has seen it cleared, so
+            // only the restarted shake keeps looping.
             yield return new WaitForSeconds(0.5f);
+            isGrounded = true;
             StartCoroutine(shake());
         }
     }
