@@ -132,13 +132,13 @@ namespace tests
                 Make<HotelGenerator>("hotel", ("bodyWidth", 3), ("bodyHeight", 2), ("roofHeight", 3), ("roofType", 1), ("blocks", new[] { style }));
             });
             Play(10);
-            // Body rows: left side, middle, right side; the roof's sides overwrite the body's top corners.
+            // Body rows: left side, middle, right side, the body's corners on its top row; the roof's sides start above it.
             Assert.Equal(new[] { V(0, 0) }, At("e1"));
             Assert.Equal(2, At("m").Length);
-            Assert.Equal(new[] { V(0, 0.15f), V(0, 0.3f) }, At("s2"));
+            Assert.Equal(new[] { V(0, 0.3f) }, At("s2"));
             Assert.Equal(new[] { V(0, 0.45f) }, At("r1"));
             Assert.Equal(new[] { V(0.155f, 0.6f) }, At("rc"));
-            Assert.Empty(At("c1"));
+            Assert.Equal(new[] { V(0, 0.15f) }, At("c1"));
             Assert.Equal(13, Engine.Objects.Count(g => g.name.EndsWith("(Clone)")));
         }
 

@@ -284,7 +284,7 @@ namespace generator
         {
             int count = 0;
             int hMax = 0;
-            int prev = 0;
+            int prev = bodyHeight - 1;
 
             for (int i = 0; i < bodyWidth / 2; i++)
             {
