@@ -74,6 +74,11 @@ namespace tests
             Play(60);
             Play(6, "fire");
             Assert.StartsWith("throwing", SpriteOf("Player"));
+            Play(60);
+            // Standing on the minion: its next hit, taken standing still, shows damage before the flashes.
+            Teleport(1.95f);
+            Play(64);
+            Assert.StartsWith("damage", SpriteOf("Player"));
         }
 
         [Fact]

@@ -213,9 +213,9 @@ namespace healthsystem
          */
         IEnumerator recover()
         {
-            // The damage coroutine runs alongside; the flashes run one after another and set how
-            // long invulnerability lasts.
-            StartCoroutine(GetComponent<Controls>().damage());
+            // The damage animation plays first, then the flashes one after another; together they
+            // set how long invulnerability lasts.
+            yield return StartCoroutine(GetComponent<Controls>().damage());
             for (int x = 0; x < 5; x++)
             {
                 yield return StartCoroutine(this.GetComponent<Controls>().flash());
