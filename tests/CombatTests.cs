@@ -18,6 +18,13 @@ namespace tests
             Play(1, "melee");
             Assert.Equal(1, Health("Meatball Minion"));
             Assert.True(Get<Controls>("Player").attack.GetComponent<CircleCollider2D>().enabled);
+            // Facing left from the minion's right, in reach and not touching it.
+            Load(3);
+            Teleport(2.16f);
+            Play(1, "left");
+            Play(1, "melee");
+            Assert.Equal(1, Health("Meatball Minion"));
+            Assert.Equal(6, Health("Player"));
         }
 
         [Fact]

@@ -58,9 +58,9 @@ namespace player
 
         public Collider2D[] getColliders(string name, float radius = 0.15f)
         {
-            // The circle centre sits 0.12 units along +X from this object, and the radius defaults
-            // to 0.15.
-            return Physics2D.OverlapCircleAll(transform.position + new Vector3(0.12f, 0), radius, LayerMask.NameToLayer(name));
+            // The circle centre sits 0.12 units from this object on the side the player faces, and
+            // the radius defaults to 0.15.
+            return Physics2D.OverlapCircleAll(transform.position + new Vector3(player.GetComponent<Controls>().isRight() ? 0.12f : -0.12f, 0), radius, LayerMask.NameToLayer(name));
         }
     }
 }
