@@ -70,7 +70,7 @@ namespace tests
             Assert.StartsWith("crouch", SpriteOf("Player"));
             Play(20);
             Play(6, "melee");
-            Assert.StartsWith("melee1", SpriteOf("Player"));
+            Assert.Equal("melee10", SpriteOf("Player"));
             Play(60);
             Play(6, "fire");
             Assert.StartsWith("throwing", SpriteOf("Player"));

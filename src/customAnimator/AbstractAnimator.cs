@@ -24,8 +24,8 @@ namespace customAnimator
 				frame = 0;
 			}
 			setSprite(currentAnimation.getFrames()[frame]);
-			yield return new WaitForSeconds(currentAnimation.getFrameTime());
 			frame++;
+			yield return new WaitForSeconds(currentAnimation.getFrameTime());
             
             // A stop request ends the chain after the current frame and clears itself for the next
             // start.
