@@ -74,6 +74,12 @@ namespace tests
             Play(60);
             Play(6, "fire");
             Assert.StartsWith("throwing", SpriteOf("Player"));
+            // A throw while running: once its animation has ended the run pose comes back.
+            Play(60);
+            Play(10, "left");
+            Play(1, "left", "fire");
+            Play(18, "left");
+            Assert.StartsWith("run", SpriteOf("Player"));
             Play(60);
             // Standing on the minion: its next hit, taken standing still, shows damage before the flashes.
             Teleport(1.95f);

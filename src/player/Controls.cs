@@ -113,6 +113,7 @@ namespace player
             g.GetComponent<Projectile>().setPlayer(this.GetComponent<HSPlayer>());
 
             yield return StartCoroutine(animator.noneLoopAnimation(animations.getThrowing(), animations.getIdle()));
+            setIsRunning(false);
         }
 
         bool isJumpFinished()
