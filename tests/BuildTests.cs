@@ -95,9 +95,13 @@ namespace tests
         [Fact]
         public void PlatformGeneratorFillsColumnsUnderTheHighestBlocks()
         {
-            Build(() => Make<PlatformGenerator>("platforms", ("chunkWidth", 3), ("height", 4), ("left", Block("l")), ("middle", Block("m")),
-                ("right", Block("r")), ("lBottom", Block("lb")), ("mBottom", Block("mb")), ("rBottom", Block("rb"))));
-            var map = (PlatformMap)Field(Get<PlatformGenerator>("platforms"), "map");
+            PlatformMap Platforms(int width)
+            {
+                Build(() => Make<PlatformGenerator>("platforms", ("chunkWidth", width), ("height", 4), ("left", Block("l")), ("middle", Block("m")),
+                    ("right", Block("r")), ("lBottom", Block("lb")), ("mBottom", Block("mb")), ("rBottom", Block("rb"))));
+                return (PlatformMap)Field(Get<PlatformGenerator>("platforms"), "map");
+            }
+            var map = Platforms(3);
             for (int i = 0; i < 3; i++) map.columns[i] = new PlatformColumn { column = new bool[4] };
             map.columns[0].column[2] = map.columns[1].column[1] = map.columns[2].column[2] = true;
             Play(10);
@@ -107,6 +111,13 @@ namespace tests
             Assert.Equal(new[] { V(0.31f, 0.15f) }, At("r"));
             Assert.Equal(2, At("mb").Length);
             Assert.True(map.columns[0].column[3]);
+            // Two platforms split by an empty column: the top before the gap is a right piece.
+            map = Platforms(5);
+            for (int i = 0; i < 5; i++) (map.columns[i] = new PlatformColumn { column = new bool[4] }).column[1] = i != 2;
+            Play(10);
+            Assert.Equal(new[] { V(0, 0.3f), V(0.465f, 0.3f) }, At("l"));
+            Assert.Empty(At("m"));
+            Assert.Equal(new[] { V(0.155f, 0.3f), V(0.62f, 0.3f) }, At("r"));
         }
 
         [Fact]

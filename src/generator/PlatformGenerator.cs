@@ -45,8 +45,8 @@ namespace generator
         }
 
         /// <summary>
-        /// Right counts as open at the last column or when the next column is adjacent and lower; a
-        /// gap to the right counts as not open.
+        /// Right counts as open at the last column, when the next column is adjacent and lower, or
+        /// when a gap follows.
         /// </summary>
         private bool isRightEmpty(Vector2Int [] highest, int pos)
         {
@@ -65,7 +65,7 @@ namespace generator
                 return false;
             }
             
-            return false;
+            return true;
         }
         
         private bool isLeftEmpty(Vector2Int [] highest, int pos)
