@@ -88,11 +88,7 @@ namespace UnityEngine
 
         internal override bool Overlaps(Collider2D other) => other.OverlapsCircle(Center, WorldRadius);
 
-        internal override bool OverlapsCircle(Vector2 point, float r)
-        {
-            Vector2 d = (Vector2)Center - point;
-            return d.x * d.x + d.y * d.y <= (r + WorldRadius) * (r + WorldRadius);
-        }
+        internal override bool OverlapsCircle(Vector2 point, float r) => ((Vector3)((Vector2)Center - point)).sqrMagnitude <= (r + WorldRadius) * (r + WorldRadius);
     }
 
     /// <summary>Only switched on and off by src/; it has no shape here.</summary>
