@@ -95,10 +95,14 @@ namespace tests
         [Fact]
         public void PlatformGeneratorFillsColumnsUnderTheHighestBlocks()
         {
-            PlatformMap Platforms(int width)
+            PlatformMap Platforms(int width, PlatformMap serialized = null)
             {
-                Build(() => Make<PlatformGenerator>("platforms", ("chunkWidth", width), ("height", 4), ("left", Block("l")), ("middle", Block("m")),
-                    ("right", Block("r")), ("lBottom", Block("lb")), ("mBottom", Block("mb")), ("rBottom", Block("rb"))));
+                Build(() =>
+                {
+                    var generator = Make<PlatformGenerator>("platforms", ("chunkWidth", width), ("height", 4), ("left", Block("l")), ("middle", Block("m")),
+                        ("right", Block("r")), ("lBottom", Block("lb")), ("mBottom", Block("mb")), ("rBottom", Block("rb")));
+                    if (serialized != null) Scenes.Set(generator, "map", serialized);
+                });
                 return (PlatformMap)Field(Get<PlatformGenerator>("platforms"), "map");
             }
             var map = Platforms(3);
@@ -118,6 +122,18 @@ namespace tests
             Assert.Equal(new[] { V(0, 0.3f), V(0.465f, 0.3f) }, At("l"));
             Assert.Empty(At("m"));
             Assert.Equal(new[] { V(0.155f, 0.3f), V(0.62f, 0.3f) }, At("r"));
+            // Columns left empty at the start are polled until a block is marked in them.
+            map = Platforms(2);
+            Play(10);
+            map.columns[1].column[2] = true;
+            Play(10);
+            Assert.Equal(new[] { V(0.155f, 0.15f) }, At("l"));
+            // A map serialized at the chunk's width is built as it is.
+            var serialized = new PlatformMap { columns = new[] { new PlatformColumn { column = new bool[4] }, new PlatformColumn { column = new bool[4] } } };
+            serialized.columns[0].column[2] = true;
+            Platforms(2, serialized);
+            Play(10);
+            Assert.Equal(new[] { V(0, 0.15f) }, At("l"));
         }
 
         [Fact]

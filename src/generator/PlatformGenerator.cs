@@ -23,9 +23,16 @@ namespace generator
 
         private void Start()
         {
-            // Columns are created but left null; countTrue is only reached once the inspector
-            // fills them.
-            map.setColumns(chunkWidth);
+            // A map serialized at the chunk's width is kept; otherwise empty columns of the chunk's
+            // height are made for the inspector to fill.
+            if (map.columns == null || map.columns.Length != chunkWidth)
+            {
+                map.setColumns(chunkWidth);
+                foreach (PlatformColumn column in map.columns)
+                {
+                    column.setSize(height);
+                }
+            }
             isColGen = new bool [chunkWidth];
             
             StartCoroutine(refresh());

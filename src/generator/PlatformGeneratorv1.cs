@@ -15,6 +15,10 @@ namespace generator
         public void setColumns(int x)
         {
             columns = new PlatformColumn[x];
+            for (int i = 0; i < x; i++)
+            {
+                columns[i] = new PlatformColumn();
+            }
         }
 
         public int getNoOfBlocks()
