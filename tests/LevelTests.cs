@@ -153,6 +153,7 @@ namespace tests
             Assert.True(Obj("Pause Screen").activeSelf);
             float alpha = Get<CanvasRenderer>("Title").GetColor().a;
             Play(100);
+            Assert.False(Obj("Notice").activeSelf);
             Assert.Equal(alpha, Get<CanvasRenderer>("Title").GetColor().a);
             Play(1, "melee");
             Assert.False(PopupMenu.GameIsPaused);
@@ -168,6 +169,7 @@ namespace tests
             Play(1, "melee");
             Assert.True(Obj("Notice").activeSelf);
             Play(1);
+            Assert.False(Obj("Pause Screen").activeSelf);
             Play(1, "down");
             Assert.False(Obj("Notice").activeSelf);
             Assert.Equal(1f, Time.timeScale);

@@ -31,9 +31,9 @@ namespace ui
             {
                 return;
             }
-            // A flag changed elsewhere, such as resume from a menu, is caught by comparing it to
-            // last frame's value.
-            if (isPauseToggled() || prevCheck != GameIsPaused)
+            // A resume elsewhere, such as from a menu, is caught when the flag is cleared while
+            // this menu is open; a pause by another menu leaves this one closed.
+            if (isPauseToggled() || (prevCheck && !GameIsPaused))
             {
                 // Toggles from the state last applied here, then records the new state.
                 if (prevCheck)
