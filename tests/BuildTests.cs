@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -73,6 +74,20 @@ namespace tests
             Assert.Equal(6, At("brick").Length);
             Assert.Contains(V(2 * 0.155f, 4 * 0.15f), At("brick"));
             Assert.Equal(new[] { V(0, 0.75f), V(0.155f, 0.9f), V(0.31f, 1.05f) }, At("tile"));
+            // Decimal steps read the same on a machine whose culture writes a decimal comma.
+            CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            (comma.NumberFormat.NumberDecimalSeparator, comma.NumberFormat.NumberGroupSeparator) = (",", ".");
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Resources.Register("roof", new TextAsset("'tile' '0' '5' '0.5' '1' '3'"));
+                Build(() => Make<TextToRoof>("roof", ("txtName", "roof"), ("noOfColumns", 6), ("blocks", new[] { Block("tile") })));
+                Assert.Equal(new[] { V(0, 0.75f), V(0.0775f, 0.9f), V(0.155f, 1.05f) }, At("tile"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace generator
@@ -42,19 +43,19 @@ namespace generator
                     break;
                 //x-position
                 case 2:
-                    position[entry] = new Vector2(float.Parse(str), 0);
+                    position[entry] = new Vector2(float.Parse(str, CultureInfo.InvariantCulture), 0);
                     break;
                 //y-position
                 case 3:
-                    position[entry] += new Vector2(0, float.Parse(str));
+                    position[entry] += new Vector2(0, float.Parse(str, CultureInfo.InvariantCulture));
                     break;
                 //incX
                 case 4:
-                    incX[entry] = float.Parse(str);
+                    incX[entry] = float.Parse(str, CultureInfo.InvariantCulture);
                     break;
                 //incY
                 case 5:
-                    incY[entry] = float.Parse(str);
+                    incY[entry] = float.Parse(str, CultureInfo.InvariantCulture);
                     break;
             }
         }
@@ -190,11 +191,11 @@ namespace generator
                     break;
                 //x-position
                 case 2:
-                    position[entry] = new Vector2(float.Parse(str), 0);
+                    position[entry] = new Vector2(float.Parse(str, CultureInfo.InvariantCulture), 0);
                     break;
                 //y-position
                 case 3:
-                    position[entry] += new Vector2(0, float.Parse(str));
+                    position[entry] += new Vector2(0, float.Parse(str, CultureInfo.InvariantCulture));
                     break;
                 //width
                 case 4:
