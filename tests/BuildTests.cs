@@ -191,6 +191,11 @@ namespace tests
             map.addArea(new area.Area(2, 2, 4, 4));
             Assert.False(map.isAreaEmpty(new area.Area(4, 4, 6, 6)));
             Assert.True(map.isAreaEmpty(new area.Area(5, 0, 9, 9)));
+            // An area placed from a template of four cells a side covers four cells a side.
+            var template = new GameObject("template").AddComponent<area.Area>();
+            template.setArea(0, 0, 3, 3);
+            map.addArea(new area.Area(5, 5, template.gameObject));
+            Assert.False(map.isAreaEmpty(new area.Area(8, 8, 8, 8)));
         }
 
         [Fact]

@@ -29,9 +29,10 @@ namespace area
             Area A = g.GetComponent<Area>();
             int width = A.getWidth();
             int height = A.getHeight();
-            // Minus one keeps the corners inclusive, e.g. x=3 with width 4 gives x2=6.
-            this.x2 = x + width - 1;
-            this.y2 = y + height - 1;
+            // getWidth is already one less than the cell count, so a template of four cells
+            // placed at x=3 gives x2=6.
+            this.x2 = x + width;
+            this.y2 = y + height;
         }
 
         public int getX1()
