@@ -125,6 +125,8 @@ namespace tests
                 Player.setPos(new Vector3(7, height));
                 Play(1);
             }
+            // At rest at the peak nothing has fallen: no force.
+            Assert.Equal(0f, Player.GetComponent<PlayerPhysics>().getForce());
             Player.setPos(new Vector3(7, 1));
             body.velocity = new Vector2(0, -2);
             Assert.Equal(0.4f, Player.GetComponent<PlayerPhysics>().getForce(), 4);

@@ -40,8 +40,8 @@ namespace player
             s2 = gameObject.transform.position.y;
 
             // Rearranged for a with u = 0, for example v = -2, peak 3 and current height 1 give 4
-            // / (2 × 2) = 1.
-            a = ((v * v) - (u * u)) / (2.0f * (s - s2));
+            // / (2 × 2) = 1. At the peak, rising or at rest, nothing has fallen yet, so a is 0.
+            a = s == s2 ? 0f : ((v * v) - (u * u)) / (2.0f * (s - s2));
 
             printSUVAT();
             return a;
