@@ -4,7 +4,7 @@ using customAnimator;
 
 namespace blocks
 {
-    [RequireComponent (typeof (Animation))]
+    [RequireComponent (typeof (customAnimator.Animation))]
     [RequireComponent (typeof (SingleAnimator))]
 
     public class AnimatedBlock : Entity
@@ -15,7 +15,7 @@ namespace blocks
         /// </summary>
         private void Start()
         {
-            GetComponent<SingleAnimator>().setAni(GetComponent<Animation>());
+            GetComponent<SingleAnimator>().setAni(GetComponent<customAnimator.Animation>());
             GetComponent<SingleAnimator>().startAnimation();
         }
     }
