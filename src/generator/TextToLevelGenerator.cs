@@ -38,7 +38,7 @@ namespace generator
                 }
             }
             
-            // Returns null here; buildPlatform then fails on the first block.
+            // Returns null here; buildPlatform then skips this platform.
             Debug.Log("Platform not found!!!");
             return null;
         }
@@ -52,6 +52,10 @@ namespace generator
             Vector2Int top = new Vector2Int(position[i].x, corY);
             Vector2Int tright = new Vector2Int(position[i].x - 1 + width[i], corY);
             PlatformCollection p = getPlatformCollection(collection[i]);
+            if (p == null)
+            {
+                return;
+            }
             
             //corners
             buildBlock(p.getLeftCorner(), top);
