@@ -23,6 +23,7 @@ namespace generator
                 {
                     Destroy(block);
                 }
+                builtObjects.Clear();
                 
                 Start();
             }
