@@ -32,7 +32,7 @@ namespace tests
         {
             Load(3);
             Teleport(3);
-            var slice = Player.spawn2(Resources.Load("pizza slice") as GameObject, new Vector3(3.6f, 0.5f));
+            var slice = Player.spawnInstance(Resources.Load("pizza slice") as GameObject, new Vector3(3.6f, 0.5f));
             Play(20);
             Assert.True(slice.GetComponent<Rigidbody2D>().velocity.x < 0);
             Play(1, "melee");

@@ -81,7 +81,7 @@ namespace enemy
          */
         public void throwProjectile(Vector2 offset, GameObject projectile)
         {
-            spawn2(projectile, getPos() + getProjectileOffset(offset));
+            spawnInstance(projectile, getPos() + getProjectileOffset(offset));
         }
 
         /*

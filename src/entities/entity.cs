@@ -119,7 +119,7 @@ namespace entities
         // <param name = "g">GameObject to be spawned</param>
         // <param name = "position">Where to spawn GameObject</param>
         // <return>spawned object</return>
-        public GameObject spawn2(GameObject g, Vector3 position)
+        public GameObject spawnInstance(GameObject g, Vector3 position)
         {
             // Same as spawn but hands back the new instance so the caller can keep working with
             // it.

@@ -22,7 +22,7 @@ namespace generator
         {
             // Grid cell (x, y) maps to position (0.155x, 0.15y); the row pitch is 0.005 shorter
             // than the column pitch, so (4, 1) maps to (0.62, 0.15).
-            goList.Add(spawn2(g, new Vector3(blockWidth * v.x, (blockWidth - yOffset) * v.y)));
+            goList.Add(spawnInstance(g, new Vector3(blockWidth * v.x, (blockWidth - yOffset) * v.y)));
         }
 
         //Delete all

@@ -47,7 +47,7 @@ namespace generator
 
             // Every spawned block is recorded in builtObjects so later code can reach the whole
             // built level.
-            builtObjects.Add(spawn2(block, new Vector3(size * pos.x, (size-temp) * pos.y)));
+            builtObjects.Add(spawnInstance(block, new Vector3(size * pos.x, (size-temp) * pos.y)));
         }
         /*
          * buildBlock();
@@ -61,7 +61,7 @@ namespace generator
             var size = blockSize;
             var temp = 0.005f;
 
-            builtObjects.Add(spawn2(block, new Vector3(size * pos.x , (size - temp) * pos.y)));
+            builtObjects.Add(spawnInstance(block, new Vector3(size * pos.x , (size - temp) * pos.y)));
         }
 
         /*

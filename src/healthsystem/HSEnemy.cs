@@ -105,7 +105,7 @@ namespace healthsystem
             Enemy e = GetComponent<Enemy>();
             if (e != null)
             {
-                e.spawn2(e.getGameObjectResource("smoke"), e.getPos()).GetComponent<ParticleSystem>().Play();
+                e.spawnInstance(e.getGameObjectResource("smoke"), e.getPos()).GetComponent<ParticleSystem>().Play();
             }
         }
 

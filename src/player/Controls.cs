@@ -51,7 +51,7 @@ namespace player
                     // Set before spawning so the dancer is created only once.
                     isDancing = true;
                     //end level
-                    GameObject g = spawn2(dancer, transform.position);
+                    GameObject g = spawnInstance(dancer, transform.position);
                     g.GetComponent<SingleAnimator>().setAni(animations.getDance());
 
                     // Deactivating the player stops its Update and its running coroutines.
@@ -107,7 +107,7 @@ namespace player
 
             // The weapon is chosen by offense: offense 1 picks weapons[0] and offense 2 picks
             // weapons[1], so offense must be between 1 and weapons.Length.
-            GameObject g = spawn2(weapons[hp.getOffense()-1], getPos() + offset);
+            GameObject g = spawnInstance(weapons[hp.getOffense()-1], getPos() + offset);
             // The thrower must be assigned before the projectile's Start runs, because Start reads
             // the thrower's facing.
             g.GetComponent<Projectile>().setPlayer(this.GetComponent<HSPlayer>());
