@@ -68,7 +68,7 @@ namespace generator
                 }
 
                 setBlocks(hotelRef);
-                refresh2();
+                refreshOnce();
             }
 
             if (isEmpty())

@@ -49,7 +49,7 @@ namespace generator
         /// <summary>
         /// Single check without rescheduling, for callers that run their own loop.
         /// </summary>
-        public void refresh2()
+        public void refreshOnce()
         {
             if (noOfBlocks != countBlocks())
             {
