@@ -144,9 +144,8 @@ namespace generator
             int i = 0, sum = 0;
             int c = -1, colNo = 0;
             char fence = '\'';
-            string datay = data;
         
-            foreach (char ch in datay)
+            foreach (char ch in data)
             {
                 c++;
             
