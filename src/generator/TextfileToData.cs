@@ -42,12 +42,11 @@ namespace generator
         {
             // Rows are spaced 0.005 closer than columns, so vertical neighbours overlap slightly;
             // with blockSize 1, row 2 sits at y 1.99.
-            var size = blockSize;
-            var temp = 0.005f;
+            var yOffset = 0.005f;
 
             // Every spawned block is recorded in builtObjects so later code can reach the whole
             // built level.
-            builtObjects.Add(spawnInstance(block, new Vector3(size * pos.x, (size-temp) * pos.y)));
+            builtObjects.Add(spawnInstance(block, new Vector3(blockSize * pos.x, (blockSize - yOffset) * pos.y)));
         }
         /*
          * buildBlock();
@@ -58,10 +57,9 @@ namespace generator
          */
         protected void buildBlock(GameObject block, Vector2Int pos) 
         {
-            var size = blockSize;
-            var temp = 0.005f;
+            var yOffset = 0.005f;
 
-            builtObjects.Add(spawnInstance(block, new Vector3(size * pos.x , (size - temp) * pos.y)));
+            builtObjects.Add(spawnInstance(block, new Vector3(blockSize * pos.x , (blockSize - yOffset) * pos.y)));
         }
 
         /*
@@ -74,20 +72,19 @@ namespace generator
         public string[] removeDuplicates(string[] str)
         {
             // Keeps first-seen order; a List lookup makes this quadratic in the array length.
-            List<string> temp = new List<string>();
+            List<string> strings = new List<string>();
 
             for(int i=0; i < str.Length; i++)
             {
                 // Empty strings are dropped as well as repeats, so the result can be shorter than
                 // the distinct count of the input.
-                if(!temp.Contains(str[i]) && str[i] !="")
+                if(!strings.Contains(str[i]) && str[i] !="")
                 {
-                    temp.Add(str[i]);
+                    strings.Add(str[i]);
                 }
             }
 
-            string[] res = temp.ToArray();
-            return res;
+            return strings.ToArray();
         }
 
         /*
@@ -101,8 +98,8 @@ namespace generator
         {
             // txtName is a path under a Resources folder without extension; if nothing is found
             // the cast gives null and the next line throws.
-            TextAsset temp = (TextAsset)Resources.Load(txtName);
-            return temp.text;
+            TextAsset txt = (TextAsset)Resources.Load(txtName);
+            return txt.text;
         }
 
         /*
