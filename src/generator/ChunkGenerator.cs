@@ -10,7 +10,6 @@ namespace generator
 {
     public abstract class ChunkGenerator : Entity
     {
-        float blockWidth = 0.155f; //Width of the block
         float yOffset = 0.005f; //Fixes Any borders
         List<GameObject> goList = new List<GameObject>(); //List of all spawned objects in the chunk
 
@@ -22,7 +21,7 @@ namespace generator
         {
             // Grid cell (x, y) maps to position (0.155x, 0.15y); the row pitch is 0.005 shorter
             // than the column pitch, so (4, 1) maps to (0.62, 0.15).
-            goList.Add(spawnInstance(g, new Vector3(blockWidth * v.x, (blockWidth - yOffset) * v.y)));
+            goList.Add(spawnInstance(g, new Vector3(blockSize * v.x, (blockSize - yOffset) * v.y)));
         }
 
         //Delete all

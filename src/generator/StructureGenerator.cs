@@ -9,7 +9,6 @@ namespace generator
     /// </summary>
     public class StructureGenerator : Entity
     {
-        private float width = 0.155f;
         private string parentName = "";
         private GameObject [] blockArray;
         private Vector2Int [] rows;
@@ -93,7 +92,7 @@ namespace generator
         
             for (float i = x; i < x + length[y]; i++)
             {
-                spawn(blockObj, new Vector3(width * i, width * height));
+                spawn(blockObj, new Vector3(blockSize * i, blockSize * height));
             }
         }
     }
