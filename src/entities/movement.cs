@@ -64,14 +64,14 @@ namespace entities
                 }
             }
 
-            Vector2 copy = (Vector2)getPos();
+            Vector2 copy = getPos();
             // A zero axis always counts as reached, since its position equals the endpoint.
             while (!hasReachedEndpoint(origin, endpoint))
             {
                 // stop if moving into existing object
                 move(step.x, step.y, checkOverlap);
                 // check if it change position
-                Vector2 currPos = (Vector2)getPos();
+                Vector2 currPos = getPos();
                 // If move was blocked by an overlap the position does not change, so the loop
                 // stops early instead of waiting forever.
                 if (copy == currPos)
