@@ -82,10 +82,10 @@ namespace cutscenes {
             // Name and portrait are only updated when the speaker changes from the previous step.
             if (!isNameSame())
             {
-                string temp = charName[this.getStep()];
-                nameDisplay.text = temp;
+                string speaker = charName[this.getStep()];
+                nameDisplay.text = speaker;
                 // Show a portrait of the character talking according to the name
-                iconDisplay.sprite = di.getIcon(temp);
+                iconDisplay.sprite = di.getIcon(speaker);
             }
 
 
