@@ -158,18 +158,18 @@ namespace entities
             return Input.anyKey;
         }
         /*******************Collider management*******************/
-        public void isEdgeCollider(GameObject g, bool b)
+        public void setEdgeColliderEnabled(GameObject g, bool b)
         {
             // Throws if g has no component of this type; the same holds for the two methods below.
             g.GetComponent<EdgeCollider2D>().enabled = b;
         }
 
-        public void isBoxCollider(GameObject g, bool b)
+        public void setBoxColliderEnabled(GameObject g, bool b)
         {
             g.GetComponent<BoxCollider2D>().enabled = b;
         }
 
-        public void isCircleCollider(GameObject g, bool b)
+        public void setCircleColliderEnabled(GameObject g, bool b)
         {
             g.GetComponent<CircleCollider2D>().enabled = b;
         }

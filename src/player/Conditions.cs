@@ -109,8 +109,8 @@ namespace player
             // effect.
             if (!isCrouching() && !isOverlap(0, 0.4f))
             {
-                isBoxCollider(gameObject, true);
-                isBoxCollider(crouch, false);
+                setBoxColliderEnabled(gameObject, true);
+                setBoxColliderEnabled(crouch, false);
                 return true;
             }
 
@@ -127,8 +127,8 @@ namespace player
                 {
                     // The character reads the same state to refuse a jump while crouched.
                     isCrouched = p.isCrouch = true;
-                    isBoxCollider(gameObject, false);
-                    isBoxCollider(crouch, true);
+                    setBoxColliderEnabled(gameObject, false);
+                    setBoxColliderEnabled(crouch, true);
                     return true;
                 }
 

@@ -77,12 +77,12 @@ namespace player
             // While the melee flag is set it blocks the crouch, fire, run and idle checks, and the
             // attack collider is enabled only for the length of the strike.
             setIsMelee(true);
-            isCircleCollider(attack, true);
+            setCircleColliderEnabled(attack, true);
             // Damage is applied at once, at the start of the swing, not when the animation ends.
             attack.GetComponent<Attack>().attack();
             yield return StartCoroutine(animator.noneLoopAnimation(animations.getMelee(), animations.getIdle()));
             setIsMelee(false);
-            isCircleCollider(attack, false);
+            setCircleColliderEnabled(attack, false);
         }
 
         public IEnumerator projectileAttack()
